@@ -88,6 +88,34 @@ Overlay.SetActive(true);
 			Instantiate(ingool , new Vector3(0,-11,0), Quaternion.identity);
 		}
 	}
+	public void LevelLoader () {
+		Level level = levels.transform.GetChild(PlayerPrefs.GetInt("Levels") % levels.transform.childCount).GetComponent<Level>();
+		words = level.wordsss;
+		wordsDone = new bool[words.Length];
+		win = false;
+		iHints = 0;
+		canIhint = true;
+		canIhint2 = true;
+		for (int i = 0; i < level.lettersPosition.Length; i++) {
+			GameObject g = Instantiate(Hexa, level.lettersPosition[i], Quaternion.identity, HexaParents.transform);
+			g.transform.GetChild(1).GetComponent<Text>().text = level.Letters[i].ToString();
+		}
+		Ui.uiSubjectTxt.text = Fa.faConvert(level.Subject);
+		Ui.uiTutorial.transform.GetChild(0).GetComponent<Text>().text = Fa.faConvert(level.tutorialTxt);
+		if (level.tutorialTxt != "") {
+			Ui.uiTutorial.SetBool("anim", true);
+		}
+		for (int i = 0; i < Ui.uiResetSubjectPause.Length; i ++) {
+			Ui.uiResetSubjectPause[i].GetComponent<Animator>().SetBool("anim", level.tutorialResetSubjectPause[i]);
+		}
+		lvlStart.SetActive(false);
+		lvlCounter.SetActive(false);
+		Overlay.SetActive(true);
+		HintiWahanto();
+	}
+	public void ResetLevel () {
+		StartCoroutine(Reseter());
+	}
 	public void UserOnMouseUp () {
 		if (word.Length >= 1 && win == false) {
 			Overlay.SetActive(false);
@@ -355,6 +383,13 @@ PlayerPrefs.SetInt("reset", 0);
 		Ui.uiCoinsStoreTxt[0].text = (PlayerPrefs.GetInt("coins") + iCoin).ToString() + "\nﻪﮑﺳ";
 		}
 
+public void buyItem (string name) {
+	if (Billing.Purchase(myket, name)) {
+		shopItem(name);
+	}else{
+		Ui.notifyOn("خرید انجام نشد :(");
+	}
+}
 public void shopItem (string name) {
   if (name == "item1") {
 	  PlayerPrefs.SetInt("coins", PlayerPrefs.GetInt("coins") + 1000);
