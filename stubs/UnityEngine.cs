@@ -110,15 +110,10 @@ namespace UnityEngine {
 			return components.OfType<T>().FirstOrDefault();
 		}
 
-		public T AddComponent<T> () where T : Component, new() {
-			return (T)Add(new T());
-		}
-
-		Component Add (Component c) {
+		void Add (Component c) {
 			c.gameObject = this;
 			c.name = name;
 			components.Add(c);
-			return c;
 		}
 
 		public void SendMessage (string method) {
