@@ -31,6 +31,7 @@ public static class Scene {
 	public static Controller Load () {
 		Engine.Clear();
 		Controller c = Go("Controller", null, typeof(Controller)).GetComponent<Controller>();
+		c.word = "";
 		c.cam = Go("cam", null, typeof(Camera), typeof(camera), typeof(Animator));
 		c.Overlay = Go("Overlay", null);
 		c.HexaParents = Go("HexaParents", null);
