@@ -19,13 +19,12 @@ public static class Scene {
 		return Go(name, parent, typeof(Text)).GetComponent<Text>();
 	}
 
-	static GameObject Level (GameObject parent, string subject, string tutorial, params string[] words) {
+	static void Level (GameObject parent, string subject, string tutorial, params string[] words) {
 		Level l = Go(subject, parent, typeof(Level)).GetComponent<Level>();
 		l.Subject = subject;
 		l.wordsss = words;
 		l.tutorialTxt = tutorial;
 		l.tutorialResetSubjectPause = new[] { tutorial != "", false };
-		return l.gameObject;
 	}
 
 	public static Controller Load () {

@@ -10,12 +10,12 @@ public class GameTests {
 	Controller c;
 
 	// A first launch, online, with no banner left from an earlier test.
-	Controller Launch () {
+	void Launch () {
 		PlayerPrefs.DeleteAll();
 		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		TapsellPlus.HideStandardBannerAd();
 		Billing.paid = false;
-		return c = Scene.Load();
+		c = Scene.Load();
 	}
 
 	static void Run (float seconds) {
