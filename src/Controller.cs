@@ -377,6 +377,7 @@ PlayerPrefs.SetInt("reset", 0);
 				}
 			}
 			if (PlayerPrefs.GetInt("coins") < 0) {
+			iCoin += PlayerPrefs.GetInt("coins");
 			PlayerPrefs.SetInt("coins",0);
 		}
 		// The shown balance adds saved coins to the coins earned this level.

@@ -17,7 +17,7 @@ public class HexPlacer: MonoBehaviour {
 	public GameObject hex;
 	void Start () {
 		// Tile 0 always sits at the origin; each later tile is placed next to the previous one, so
-		// positions holds letters points in placement order.
+		// positions holds letters points in placement order, up to a tile with no free neighbour.
 		positions = new Vector3[letters];
 		positions[0] = Vector3.zero;
 		for	(int i = 1; i < letters; i++) {
@@ -36,8 +36,9 @@ public class HexPlacer: MonoBehaviour {
 			}
 			if (b == false) {
 				print("we are fucked /:");
+				break;
 			}
-			for (int c = 0;c < nearPos.Length;c ++){
+			for (int c = 0;c < inearPos;c ++){
 					if (nearPos[c].z >= inearPosMostNumber) {
 						inearPosMostNumber = (int)nearPos[c].z;
 						targetPos = nearPos[c];
@@ -46,7 +47,7 @@ public class HexPlacer: MonoBehaviour {
 					// The second pass starts from the highest z found by the first, so only
 					// candidates tied at that maximum go into nearPosHighest; the random pick
 					// below chooses among them.
-					for (int c = 0;c < nearPos.Length;c ++){
+					for (int c = 0;c < inearPos;c ++){
 					if (nearPos[c].z >= inearPosMostNumber) {
 						inearPosMostNumber = (int)nearPos[c].z;
 						targetPos = nearPos[c];

@@ -91,18 +91,19 @@ public class LevelHexPlacer: MonoBehaviour {
 		
 			}
 			// When the current tile has no free neighbour the whole layout is started over by a
-			// recursive call; afterwards the outer loop of this call carries on.
+			// recursive call, which writes it out; this call ends there.
 			if (b == false) {
 				print("we are fucked /:");
 				autohexaposition();
+				return;
 			}else{
-			for (int c = 0;c < nearPos.Length;c ++){
+			for (int c = 0;c < inearPos;c ++){
 					if (nearPos[c].z >= inearPosMostNumber) {
 						inearPosMostNumber = (int)nearPos[c].z;
 						targetPos = nearPos[c];
 					}
 				}
-					for (int c = 0;c < nearPos.Length;c ++){
+					for (int c = 0;c < inearPos;c ++){
 					if (nearPos[c].z >= inearPosMostNumber) {
 						inearPosMostNumber = (int)nearPos[c].z;
 						targetPos = nearPos[c];

@@ -151,6 +151,16 @@ public class GameTests {
 			Assert.Equal(l.Letters.Length, l.lettersPosition.Length);
 			Assert.Equal(l.Letters.Length, l.lettersPosition.Distinct().Count());
 		}
+		// A line of cells whose three on the right end in a dead end, so a layout that goes right
+		// starts over; every letter still stands next to the one before it.
+		LevelHexPlacer placer = Object.FindObjectOfType<LevelHexPlacer>();
+		placer.Cases = Enumerable.Range(-20, 24).Where(x => x != 0).Select(x => new Vector3(x, 0)).ToArray();
+		for (int k = 0; k < 10; k++) {
+			placer.iletters = 0;
+			placer.autohexaposition();
+			Vector3[] p = c.levels.transform.GetChild(0).GetComponent<Level>().lettersPosition;
+			Assert.All(Enumerable.Range(1, p.Length - 1), i => Assert.Equal(1, Vector2.Distance(p[i - 1], p[i]), 4));
+		}
 	}
 
 	[Fact]
@@ -166,6 +176,16 @@ public class GameTests {
 		Engine.Frame(0.1f);
 		Assert.Equal(7, Engine.roots.Count(g => g.name == "splash(Clone)"));
 		Assert.Equal(8, h.positions.Distinct().Count());
+		// On a line of six cells the seventh tile finds no free cell and is left out.
+		h = new GameObject("line", typeof(HexPlacer)).GetComponent<HexPlacer>();
+		h.letters = 8;
+		h.distance = l.distance;
+		h.Cases = Enumerable.Range(1, 6).Select(x => new Vector3(x, 0)).ToArray();
+		h.nearPosHighest = new Vector3[6];
+		h.hex = c.animoji;
+		Engine.Frame(0.1f);
+		Assert.Equal(6, Engine.roots.Count(g => g.name == "animoji(Clone)"));
+		Assert.Equal(Enumerable.Range(0, 7).Select(x => new Vector3(x, 0)), h.positions.Take(7));
 	}
 
 	[Fact]
