@@ -154,9 +154,9 @@ Overlay.SetActive(true);
 			word = "";
 		 }
 	}
-	public void BomberGoManager (GameObject Hexa) {
+	public void BomberGoManager (GameObject hexa) {
 // BomberGo has 99 slots, which caps how many tiles one drag can select.
-BomberGo[iBomberGo] = Hexa;
+BomberGo[iBomberGo] = hexa;
 		iBomberGo++;
 		Music.mHexa();
 	}
@@ -164,8 +164,8 @@ BomberGo[iBomberGo] = Hexa;
 		yield return new WaitForSeconds(0.1f);
 		float timer = 0.1f;
 		for (int i = 0; i < iBomberGo; i ++) {
-			GameObject ddd = Instantiate(splash, BomberGo[i].transform.position,Quaternion.identity);
-			ddd.transform.Rotate(0,0,UnityEngine.Random.Range(-151f, 151f));
+			GameObject newSplash = Instantiate(splash, BomberGo[i].transform.position,Quaternion.identity);
+			newSplash.transform.Rotate(0,0,UnityEngine.Random.Range(-151f, 151f));
 			Music.mSplash();
 			// Coins per burst tile are earned only from level 4 on; they stay in iCoin until the
 			// level is won.
@@ -266,8 +266,8 @@ BomberGo[iBomberGo] = Hexa;
 		while (r < HexaParents.transform.childCount) {
 			GameObject g = HexaParents.transform.GetChild(r).gameObject;
 				if (g.activeInHierarchy) {
-					GameObject ddd = Instantiate(splash, g.transform.position,Quaternion.identity);
-			ddd.transform.Rotate(0,0,UnityEngine.Random.Range(-151f, 151f));
+					GameObject newSplash = Instantiate(splash, g.transform.position,Quaternion.identity);
+			newSplash.transform.Rotate(0,0,UnityEngine.Random.Range(-151f, 151f));
 				Music.mSplash();
 					g.SetActive(false);
 				yield return new WaitForSeconds(0.1f);
