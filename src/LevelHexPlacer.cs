@@ -60,7 +60,6 @@ public class LevelHexPlacer: MonoBehaviour {
 		// Placement restarts from the origin for every level; iletters selects which level's count
 		// and which levelNew child are used.
 		transform.position = Vector3.zero;
-		positions = new Vector3[0];
 		positions = new Vector3[letters[iletters]];
 		positions[0] = Vector3.zero;
 		
